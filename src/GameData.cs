@@ -276,6 +276,7 @@ public class GameData : MonoBehaviour
                 
                 break;
         }
+        SdkControl._Instance.openGuanggao();
     }
     public void guanggaoEnd()
     {

@@ -735,7 +735,7 @@ public class GameHUDControl : MonoBehaviour
     {
         if (HttpUtility.IsHttpConnection())
         {
-            if (StageManager.Instant.Mi > GameData.oldRank)
+            if (StageManager.Instant.Mi > GameData.oldScore)
             {
                 StartCoroutine(MyHttp.Instance.GetbbjUploading(StageManager.Instant.Mi, GameData.heroID));
             }

@@ -17,7 +17,7 @@ public class guanggaoScript : MonoBehaviour
             fuhuo.rectTransform.anchoredPosition = new Vector2(0, fuhuo.rectTransform.anchoredPosition.y);
 
             zaixianjiangliShipinLingqu.SetActive(false);
-            zaixianjiangliLingqu.rectTransform.anchoredPosition = new Vector2(0, fuhuo.rectTransform.anchoredPosition.y);
+            zaixianjiangliLingqu.rectTransform.anchoredPosition = new Vector2(0, zaixianjiangliLingqu.rectTransform.anchoredPosition.y);
         }
         else//如果广告是开启状态
         {
@@ -25,7 +25,7 @@ public class guanggaoScript : MonoBehaviour
             fuhuo.rectTransform.anchoredPosition = new Vector2(-87, fuhuo.rectTransform.anchoredPosition.y);
 
             zaixianjiangliShipinLingqu.SetActive(true);
-            zaixianjiangliLingqu.rectTransform.anchoredPosition = new Vector2(-97.8f, fuhuo.rectTransform.anchoredPosition.y);
+            zaixianjiangliLingqu.rectTransform.anchoredPosition = new Vector2(-97.8f, zaixianjiangliLingqu.rectTransform.anchoredPosition.y);
         }
     }
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// buff作用结束的标识
+/// </summary>
+public enum BuffEffectEnum
+{
+}

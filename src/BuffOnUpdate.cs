@@ -1,0 +1,4 @@
+/// <summary>
+/// buff每帧更新
+/// </summary>
+public delegate void BuffOnUpdate();

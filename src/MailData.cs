@@ -1,0 +1,6 @@
+/// <summary>
+/// 邮件
+/// </summary>
+public class MailData
+{
+}

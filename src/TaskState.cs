@@ -1,0 +1,12 @@
+/// <summary>
+/// 任务板状态
+/// </summary>
+public enum TaskState
+{
+    NoTask,
+    FirstEnterGameRefreshTask,
+    NormalRefeshTask,
+    Runnig,
+    Succeed,
+    Defeat,
+}
