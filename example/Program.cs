@@ -9,6 +9,7 @@
 //   print <Type>.<member>[.<member>...]   print a value (static, or of the live component)
 //   set <Type>.<member> <value>     set a static setting, e.g. set GameData.guanggao 1
 //   show                            the active objects of the scene with each Text's text
+//   load <scene>                    the host loads a scene at once, e.g. load BuffTest
 using System;
 using System.IO;
 using System.Linq;
@@ -81,6 +82,9 @@ public static class Program
                 break;
             case "show":
                 Console.Write(Host.Screen());
+                break;
+            case "load":
+                StandIn.LoadScene(words[1]);
                 break;
             default:
                 throw new ArgumentException("unknown command " + words[0]);

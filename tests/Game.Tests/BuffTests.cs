@@ -1,22 +1,14 @@
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class BuffTests
 {
     [Fact]
     public void BuffManagerGivesFivePoisonBuffsAtMostThreeAtOnceAndEachEndsAfterTenTicks()
     {
-        StandIn.Reset();
-        GameObject target = null;
-        StandIn.RegisterScene("BuffTest", () =>
-        {
-            target = new GameObject("target");
-            target.AddComponent<TestPlayer>();
-            new GameObject("BuffManager").AddComponent<BuffManager>().taget = target;
-        });
+        Play.Launch();
         StandIn.LoadScene("BuffTest");
+        GameObject target = Host.Find("target");
         int Count() => target.GetComponent<Buff>().buffList.Count;
 
         StandIn.Frame();
