@@ -32,19 +32,15 @@ public class MyHttp : MonoBehaviour
     /// </summary>
     public IEnumerator GetbbjUploading(int score, int heroID)
     {
-        WWW www = new WWW(url + "upload?uid=" + MyData.myUid + "&name=" + Uri.EscapeDataString(GameData.myName) + "&score=" + score + "&hero=" + heroID);
-        yield return www;
-        if (www.error != null)
+        return get("upload?uid=" + MyData.myUid + "&name=" + Uri.EscapeDataString(GameData.myName) + "&score=" + score + "&hero=" + heroID, text =>
         {
-            MyTips.Instance.openTips("网络错误");
-            yield break;
-        }
-        string[] strs = www.text.Split('\t');
-        GameData.oldScore = long.Parse(strs[0]);
-        GameData.oldRank = int.Parse(strs[1]) + 1;
-        GameData.rankOK = 1;
-        SaveData.save();
-        GameHUDControl.Instance.shangchuanOK();
+            string[] strs = text.Split('\t');
+            GameData.oldScore = long.Parse(strs[0]);
+            GameData.oldRank = int.Parse(strs[1]) + 1;
+            GameData.rankOK = 1;
+            SaveData.save();
+            GameHUDControl.Instance.shangchuanOK();
+        });
     }
 
     /// <summary>
@@ -52,16 +48,12 @@ public class MyHttp : MonoBehaviour
     /// </summary>
     public IEnumerator GetbbjUpName(string name)
     {
-        WWW www = new WWW(url + "name?uid=" + MyData.myUid + "&name=" + Uri.EscapeDataString(name));
-        yield return www;
-        if (www.error != null)
+        return get("name?uid=" + MyData.myUid + "&name=" + Uri.EscapeDataString(name), text =>
         {
-            MyTips.Instance.openTips("网络错误");
-            yield break;
-        }
-        GameData.myName = name;
-        SaveData.save();
-        LobbyHUDControl.Instance.setMyNameOK();
+            GameData.myName = name;
+            SaveData.save();
+            LobbyHUDControl.Instance.setMyNameOK();
+        });
     }
 
     /// <summary>
@@ -69,15 +61,11 @@ public class MyHttp : MonoBehaviour
     /// </summary>
     public IEnumerator GetbbjWroldTop()
     {
-        WWW www = new WWW(url + "top");
-        yield return www;
-        if (www.error != null)
+        return get("top", text =>
         {
-            MyTips.Instance.openTips("网络错误");
-            yield break;
-        }
-        readRanks(www.text, GameData.WorldRanks);
-        LobbyHUDControl.Instance.setShijiepaihangOK();
+            readRanks(text, GameData.WorldRanks);
+            LobbyHUDControl.Instance.setShijiepaihangOK();
+        });
     }
 
     /// <summary>
@@ -85,15 +73,28 @@ public class MyHttp : MonoBehaviour
     /// </summary>
     public IEnumerator GetbbjSelfTop()
     {
-        WWW www = new WWW(url + "self?uid=" + MyData.myUid);
+        return get("self?uid=" + MyData.myUid, text =>
+        {
+            readRanks(text, GameData.MyRanks);
+            LobbyHUDControl.Instance.setWodepaihangOK();
+        });
+    }
+
+    /// <summary>
+    /// 请求服务器，失败提示网络错误
+    /// </summary>
+    IEnumerator get(string query, Action<string> ok)
+    {
+        WWW www = new WWW(url + query);
         yield return www;
         if (www.error != null)
         {
             MyTips.Instance.openTips("网络错误");
-            yield break;
         }
-        readRanks(www.text, GameData.MyRanks);
-        LobbyHUDControl.Instance.setWodepaihangOK();
+        else
+        {
+            ok(www.text);
+        }
     }
 
     /// <summary>
