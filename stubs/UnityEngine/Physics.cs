@@ -50,7 +50,11 @@ namespace UnityEngine
             return StandIn.live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => !c.destroyed);
         }
 
-        internal static void Step() { StandIn.Triggers(Active().ToList()); }
+        /// <summary>An object made this frame joins the triggers once its scripts have started, as in Unity's next physics step.</summary>
+        internal static void Step()
+        {
+            StandIn.Triggers(Active().Where(c => !c.gameObject.components.OfType<MonoBehaviour>().Any(b => !b.started)).ToList());
+        }
 
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
         {

@@ -145,7 +145,7 @@ namespace UnityEngine
             }
             foreach (var d in destroys.ToList())
             {
-                if (d.at > time + 1e-9) continue;
+                if (d.at > time + 1e-5) continue;
                 destroys.Remove(d);
                 DestroyNow(d.obj);
             }
@@ -371,7 +371,7 @@ namespace UnityEngine
             switch (r.wait)
             {
                 case Routine child: return child.done;
-                case WaitForSeconds _: return time >= r.until - 1e-9;
+                case WaitForSeconds _: return time >= r.until - 1e-5;
                 case AsyncOperation op: return op.isDone;
                 case WWW www: www.Finish(); return true;
                 default: return true;
@@ -412,7 +412,7 @@ namespace UnityEngine
         {
             foreach (Timer t in b.timers.ToList())
             {
-                if (t.due > time + 1e-9 || !b.alive) continue;
+                if (t.due > time + 1e-5 || !b.alive) continue;
                 if (t.repeat > 0) t.due += t.repeat;
                 else b.timers.Remove(t);
                 MethodInfo m = Find(b.GetType(), t.method);
