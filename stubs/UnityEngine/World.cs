@@ -475,13 +475,12 @@ namespace UnityEngine
         internal static void Triggers(List<Collider> colliders)
         {
             var seen = new HashSet<(int, int)>();
-            colliders.Sort((a, b) => a.Bounds().min.x.CompareTo(b.Bounds().min.x));
-            var boxes = colliders.Select(c => c.Bounds()).ToList();
-            for (int i = 0; i < colliders.Count; i++)
-                for (int j = i + 1; j < colliders.Count && boxes[j].min.x <= boxes[i].max.x; j++)
+            var items = colliders.Select(c => (collider: c, box: c.Bounds())).OrderBy(x => x.box.min.x).ToList();
+            for (int i = 0; i < items.Count; i++)
+                for (int j = i + 1; j < items.Count && items[j].box.min.x <= items[i].box.max.x; j++)
                 {
-                    Collider a = colliders[i], b = colliders[j];
-                    if ((!a.isTrigger && !b.isTrigger) || a.gameObject == b.gameObject || !boxes[i].Overlaps(boxes[j])) continue;
+                    Collider a = items[i].collider, b = items[j].collider;
+                    if ((!a.isTrigger && !b.isTrigger) || a.gameObject == b.gameObject || !items[i].box.Overlaps(items[j].box)) continue;
                     var key = a.id < b.id ? (a.id, b.id) : (b.id, a.id);
                     seen.Add(key);
                     string message = touching.Contains(key) ? "OnTriggerStay" : "OnTriggerEnter";
