@@ -21,13 +21,16 @@ static class Play
         Debug.logger.logEnabled = false;
     }
 
-    /// <summary>From launch through the title to the lobby, past the licence page.</summary>
+    /// <summary>From launch through the title (first start only) to the lobby, past the licence page.</summary>
     public static LobbyHUDControl ToLobby(string save = null)
     {
         Launch(save);
         Host.Seconds(5.5f);
-        Host.Press<StartHUDControl>(s => s.openLobby());
-        Host.Seconds(1);
+        if (Host.Live<StartHUDControl>() != null)
+        {
+            Host.Press<StartHUDControl>(s => s.openLobby());
+            Host.Seconds(1);
+        }
         Host.Press<LobbyHUDControl>(l => l.banhaoJixu());
         return Host.Live<LobbyHUDControl>();
     }
