@@ -149,7 +149,7 @@ public static class Scenes
         hero.heroTypeImage = Img("heroType", lobby.pifuPanel);
         hero.heroPrice = Label("heroPrice", lobby.pifuPanel);
         hero.heroMijiesuo = Label("heroMijiesuo", lobby.pifuPanel);
-        hero.yuan = Obj("yuan", lobby.pifuPanel);
+        hero.yuan = Obj("yuan", lobby.pifuPanel, false);
         hero.start = Obj("start", lobby.pifuPanel);
         hero.buy = Obj("buy", lobby.pifuPanel);
         hero.Jiesuo = Obj("Jiesuo", lobby.pifuPanel);
