@@ -26,17 +26,16 @@ public class Gold : MonoBehaviour
     }
 
     void Update()
-    {
+    {//金币数显示
         goldText.text = GameData.gold.ToString();
     }
 
     /// <summary>
-    /// 加减金币并存档
+    /// 加减金币并存档，Update显示
     /// </summary>
     public void setGold(int add)
     {
         GameData.gold += add;
-        goldText.text = GameData.gold.ToString();
         SaveData.save();
     }
 }

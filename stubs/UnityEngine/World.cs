@@ -19,7 +19,6 @@ namespace UnityEngine
             public object wait;
             public int frameYielded;
             public double until;
-            public Routine child;
             public bool done;
         }
 
