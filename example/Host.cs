@@ -60,6 +60,9 @@ public static class Host
         StandIn.Frame();
     }
 
+    /// <summary>Typing into an input field: the Text on that active object gets the text.</summary>
+    public static void Type(string name, string text) { Find(name).GetComponent<UnityEngine.UI.Text>().text = text; }
+
     /// <summary>Where an object is on the screen of the main camera.</summary>
     public static Vector3 ScreenOf(string name) { return Camera.main.WorldToScreenPoint(Find(name).transform.position); }
 

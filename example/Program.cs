@@ -3,11 +3,12 @@
 // a line, from a file (the second argument) or standard input, and prints the game's log.
 //   wait <seconds>                  advance time
 //   press <Type> <method> [args]    press a button: a public method of a live component (int or string arguments)
+//   type <object> <text>            type into a field: the Text on that active object gets the text
 //   down <x> <y> | down <object>    pointer down on the game's touch area, at a screen point or an object's place
 //   up <x> <y> | up <object>        pointer up, likewise
 //   key <KeyCode>                   a key goes down
 //   print <Type>.<member>[.<member>...]   print a value (static, or of the live component)
-//   set <Type>.<member> <value>     set a static setting, e.g. set GameData.guanggao 1
+//   set <Type>.<member> <value>     set a public static setting, e.g. set GameData.guanggao 1
 //   show                            the active objects of the scene with each Text's text
 //   load <scene>                    the host loads a scene at once, e.g. load BuffTest
 using System;
@@ -19,6 +20,7 @@ using UnityEngine;
 public static class Program
 {
     const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+    const BindingFlags Buttons = BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance;
 
     public static int Main(string[] args)
     {
@@ -47,9 +49,12 @@ public static class Program
                 break;
             case "press":
                 Type type = TypeOf(words[1]);
-                MethodInfo method = type.GetMethod(words[2], Members) ?? throw new ArgumentException("no method " + words[2]);
+                MethodInfo method = type.GetMethod(words[2], Buttons) ?? throw new ArgumentException("no method " + words[2]);
                 object[] arguments = method.GetParameters().Select((p, i) => Convert.ChangeType(words[3 + i], p.ParameterType)).ToArray();
                 Host.Press(() => method.Invoke(method.IsStatic ? null : Host.Live(type), arguments));
+                break;
+            case "type":
+                Host.Type(words[1], string.Join(" ", words.Skip(2)));
                 break;
             case "down":
                 Host.PointerDown(Point(words));
@@ -74,7 +79,7 @@ public static class Program
                 break;
             case "set":
                 string[] target = words[1].Split('.');
-                MemberInfo member = TypeOf(target[0]).GetMember(target[1], Members)[0];
+                MemberInfo member = TypeOf(target[0]).GetMember(target[1], BindingFlags.Public | BindingFlags.Static).FirstOrDefault() ?? throw new ArgumentException("no public static " + target[1]);
                 Type memberType = member is FieldInfo f ? f.FieldType : ((PropertyInfo)member).PropertyType;
                 object newValue = memberType.IsEnum ? Enum.Parse(memberType, words[2]) : Convert.ChangeType(words[2], memberType);
                 if (member is FieldInfo field) field.SetValue(null, newValue);

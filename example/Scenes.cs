@@ -49,13 +49,12 @@ public static class Scenes
         root.AddComponent<GameBean>();
         GameData data = root.AddComponent<GameData>();
         data.heroObj = Resources.Load<heroData>("heroData");
-        data.goldObj = Resources.Load<goldData>("goldData");
         data.levelObj = Resources.Load<levelData>("levelData");
         data.xingObj = Resources.Load<xingData>("xingData");
         data.mingObj = Resources.Load<mingData>("mingData");
         data.renwuObj = Resources.Load<renwuData>("renwuData");
         data.zaixianjiangli = new[] { 1, 3, 5, 10 };
-        data.shoujijinbi = 100;
+        data.shoujijinbi = 3;
         data.lianxusiwang = 3;
         data.weikanguanggao = 3;
         Music music = root.AddComponent<Music>();
@@ -149,20 +148,22 @@ public static class Scenes
         hero.heroTypeImage = Img("heroType", lobby.pifuPanel);
         hero.heroPrice = Label("heroPrice", lobby.pifuPanel);
         hero.heroMijiesuo = Label("heroMijiesuo", lobby.pifuPanel);
-        hero.yuan = Obj("yuan", lobby.pifuPanel, false);
+        hero.yuan = Obj("yuan", hero.buyType.gameObject, false);
         hero.start = Obj("start", lobby.pifuPanel);
         hero.buy = Obj("buy", lobby.pifuPanel);
         hero.Jiesuo = Obj("Jiesuo", lobby.pifuPanel);
 
-        GameObject roles = Obj("Roles", null, true, 0, 10, 10);
+        // the models stand where the camera sees them from the lobby (z 2.5) and the hero panel (z 16);
+        // their animator controller goes on from Fly to FlyLoop when the fly ends
+        GameObject roles = Obj("Roles", null, true, 0, 13, 20);
         RoleSkinCtro skins = roles.AddComponent<RoleSkinCtro>();
         skins.roleSkins = new GameObject[9];
         for (int i = 0; i < 9; i++)
         {
             GameObject model = skins.roleSkins[i] = Obj("Hero" + i, roles, i == 0, 0, -10);
-            model.AddComponent<Animator>();
+            model.AddComponent<Animator>().Step("Fly", "FlyLoop", 1);
             model.AddComponent<RoleAniCtro>();
-            Box(model, new Vector3(1, 2, 1), false, new Vector3(0, 1, 0));
+            Box(model, new Vector3(1, 2, 1), false, Vector3.zero);
         }
         Obj("Qiandao", canvas).AddComponent<QiandaoScript>().qiandaoPanel = Obj("qiandaoPanel", canvas, false);
         Obj("KaiguanOpenControl", canvas).AddComponent<KaiguanOpenControl>();
@@ -308,7 +309,7 @@ public static class Scenes
         Box(go, new Vector3(1, 2, 1), false, new Vector3(0, 1, 0));
         ShopRole role = go.AddComponent<ShopRole>();
         role.roles = Objs("role", 9, go).Select(g => g.transform).ToArray();
-        role.tips = Objs("tips", 3, go);
+        role.tips = Objs("tips", 3, go, false);
         return role;
     }
 
@@ -413,9 +414,9 @@ public static class Scenes
 
     static GameObject Prefab(string name) { return StandIn.Prefab(Obj(name)); }
 
-    static GameObject[] Objs(string name, int count, GameObject parent)
+    static GameObject[] Objs(string name, int count, GameObject parent, bool active = true)
     {
-        return Enumerable.Range(0, count).Select(i => Obj(name + i, parent)).ToArray();
+        return Enumerable.Range(0, count).Select(i => Obj(name + i, parent, active)).ToArray();
     }
 
     static GameObject Canvas(string name, GameObject parent = null)

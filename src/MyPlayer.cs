@@ -556,6 +556,7 @@ public class MyPlayer : MyRole
     void ColliderJinBi(Collider other)
     {
         Gold.Instance.setGold(GameData.Instance.heroObj.dataArray[GameData.heroID].Zengjiajinbi);
+        GameHUDControl.Instance.shoujijinbi += GameData.Instance.heroObj.dataArray[GameData.heroID].Zengjiajinbi;
         Music.Instance().playSound("Audio_GetCoin");
     }
 

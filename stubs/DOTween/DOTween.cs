@@ -29,7 +29,6 @@ namespace DG.Tweening
         float elapsed;
         int loops = 1;
         TweenCallback onComplete;
-        internal Ease ease;
 
         internal Tweener(UnityEngine.Object target, Vector3 from, Vector3 to, float duration, Action<Vector3> set)
         {
@@ -41,11 +40,7 @@ namespace DG.Tweening
             running.Add(this);
         }
 
-        public Tweener SetEase(Ease ease)
-        {
-            this.ease = ease;
-            return this;
-        }
+        public Tweener SetEase(Ease ease) { return this; }
 
         public Tweener SetLoops(int loops, LoopType loopType)
         {

@@ -56,11 +56,8 @@ namespace PhoneSdk
 
     public static class Analytics
     {
-        public static readonly List<int> Events = new List<int>();
-
         public static void OnEvent(int id)
         {
-            Events.Add(id);
             Console.WriteLine("analytics: event " + id);
         }
     }

@@ -56,7 +56,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
         internal GameObject(string name, bool rect)
         {
@@ -124,7 +123,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go?.transform; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public string tag { get { return go.tag; } }
         public override string name { get { return go.name; } set { go.name = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
@@ -153,7 +152,7 @@ namespace UnityEngine
         public static void print(object message) { Debug.Log(message); }
     }
 
-    public enum Space { World, Self }
+    public enum Space { World }
 
     public class Transform : Component
     {
@@ -189,10 +188,11 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) { position += rot * translation; }
 
+        /// <summary>Rotates about the world axes (Space.World, the one the scripts pass).</summary>
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
         {
             Quaternion q = Quaternion.Euler(xAngle, yAngle, zAngle);
-            rot = relativeTo == Space.World ? q * rot : rot * q;
+            rot = q * rot;
         }
 
         /// <summary>Swaps this plain Transform for a RectTransform in place, as Unity does for UI objects.</summary>

@@ -10,8 +10,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero { get { return new Vector2(0, 0); } }
         public static Vector2 one { get { return new Vector2(1, 1); } }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override string ToString() { return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ")"; }
@@ -112,7 +110,6 @@ namespace UnityEngine
         internal static void InitState(int seed) { rand = new System.Random(seed); }
         public static float value { get { return (float)rand.NextDouble(); } }
         public static int Range(int min, int max) { return max <= min ? min : rand.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)rand.NextDouble() * (max - min); }
     }
 
     public struct Ray

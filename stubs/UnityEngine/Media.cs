@@ -1,8 +1,8 @@
 // Stand-in for Unity's animation, audio, particles and art assets: no pictures or sound, only the
-// state the game reads back. An Animator keeps its bools and moves to the state named like each
-// trigger; an AudioSource plays for its clip's length (a blank clip lasts 1 s, a looping one until
-// stopped); Sprite, AudioClip and AnimationClip are blank placeholders.
-using System.Collections.Generic;
+// state the game reads back. An Animator moves to the state named like each trigger, and on to the
+// next state after a time where the host sets such a step; an AudioSource plays for its clip's
+// length (a blank clip lasts 1 s, a looping one until stopped); Sprite, AudioClip and AnimationClip
+// are blank placeholders.
 
 namespace UnityEngine
 {
@@ -32,21 +32,47 @@ namespace UnityEngine
 
     public class Animator : Component
     {
-        internal Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        internal string state = "Base Layer.Idle";
+        string state = "Base Layer.Idle";
+        string from, next;
+        float after;
+        double entered;
 
-        public void SetBool(string name, bool value) { bools[name] = value; }
-        public void SetTrigger(string name) { state = "Base Layer." + name; }
+        /// <summary>The host's part of the animator controller: state from goes on to next after some seconds.</summary>
+        internal void Step(string from, string next, float after)
+        {
+            this.from = "Base Layer." + from;
+            this.next = "Base Layer." + next;
+            this.after = after;
+        }
+
+        public void SetBool(string name, bool value) { }
+
+        public void SetTrigger(string name)
+        {
+            state = "Base Layer." + name;
+            entered = StandIn.time;
+        }
+
+        string Current()
+        {
+            if (state == from && StandIn.time - entered >= after - 1e-6)
+            {
+                state = next;
+                entered = StandIn.time;
+            }
+            return state;
+        }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            int hash = StringToHash(state);
+            int hash = StringToHash(Current());
             return new AnimatorStateInfo { nameHash = hash, fullPathHash = hash };
         }
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
-            return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = state.Substring(state.IndexOf('.') + 1) } } };
+            string name = Current();
+            return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = name.Substring(name.IndexOf('.') + 1) } } };
         }
 
         /// <summary>A stable FNV-1a hash of the name.</summary>
@@ -73,8 +99,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        internal int plays;
-        public void Play() { plays++; }
+        public void Play() { }
     }
 
     public class AudioSource : Component

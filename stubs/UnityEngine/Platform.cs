@@ -123,9 +123,7 @@ namespace UnityEngine
             string file = Path.Combine(Application.dataPath, "Resources", path);
             if (typeof(T) == typeof(TextAsset))
                 return System.IO.File.Exists(file + ".txt") ? (T)(Object)new TextAsset { name = path, text = System.IO.File.ReadAllText(file + ".txt") } : null;
-            if (typeof(ScriptableObject).IsAssignableFrom(typeof(T)))
-                return System.IO.File.Exists(file + ".json") ? JsonSerializer.Deserialize<T>(System.IO.File.ReadAllText(file + ".json"), json) : null;
-            return Load(path) as T;
+            return System.IO.File.Exists(file + ".json") ? JsonSerializer.Deserialize<T>(System.IO.File.ReadAllText(file + ".json"), json) : null;
         }
     }
 
@@ -138,7 +136,6 @@ namespace UnityEngine
 
         public WWW(string url) { request = client.GetAsync(url); }
 
-        public bool isDone { get { return request.IsCompleted; } }
         public string text { get { Finish(); return body; } }
         public string error { get { Finish(); return failure; } }
 

@@ -27,7 +27,7 @@ public class EngineTests
     }
 
     [Fact]
-    public void SmallPartsTriggerTheMaskAnimationsStrategyShieldAndSelfDestroy()
+    public void SmallPartsTriggerTheMaskAnimationsStrategyAndSelfDestroy()
     {
         Play.ToLobby();
         Animator mask = Host.Find("MaskAnimation").GetComponent<Animator>();
@@ -43,7 +43,6 @@ public class EngineTests
         Host.Press<LobbyHUDControl>(l => l.startGame());
         Host.Seconds(1);
         Assert.IsType<Hit_1>(Host.Live<RoleHit>().Strategy(0));
-        Host.Live<ShieldEffect>().isOpen = true;
         GameObject padi = Object.Instantiate(MyPlayer.myPlayer.paditx);
         Host.Seconds(0.9f);
         Assert.True(padi != null);

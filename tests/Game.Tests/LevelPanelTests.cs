@@ -31,6 +31,17 @@ public class LevelPanelTests : System.IDisposable
 
     static void Retry() { Press(h => h.chonglai(), 0.6f); }
 
+    /// <summary>The player runs into coins one after another, each on a plain road laid where it stands.</summary>
+    static void PickUpCoins(int count)
+    {
+        for (int coin = 0; coin < count; coin++)
+        {
+            Vector3 at = MyPlayer.myPlayer.transform.position;
+            Object.Instantiate(StageManager.Instant.roads[(int)Road.RoadType.Type01], at - new Vector3(1, 0, 0), Quaternion.identity).GetComponent<Road>().SetAllAttach(true);
+            Host.Seconds(0.1f);
+        }
+    }
+
     [Fact]
     public void DyingOnATrapRevivesAtTheSpotByTheHerosChanceElseOpensTheFailPanelAndSavesTheBestDistance()
     {
@@ -94,7 +105,7 @@ public class LevelPanelTests : System.IDisposable
     }
 
     [Fact]
-    public void OnlineAndDoubleRewardsPayTheirGoldOrTwiceAsMuchAfterAnAd()
+    public void OnlineAndDoubleRewardsPayTheirGoldOrTheCoinsPickedUpOrTwiceAsMuchAfterAnAd()
     {
         Play.ToLevel();
         GameData.guanggao = 1;
@@ -124,20 +135,21 @@ public class LevelPanelTests : System.IDisposable
 
         Retry();
         SaveData.miao = 0;
-        Hud.shoujijinbi = 100;
+        PickUpCoins(3);
+        Assert.Equal(453, GameData.gold);
         Die();
         Assert.Equal("shuangbeijiangliPlane", Panels());
-        Assert.Equal("200", Hud.shoujijinbix2Text.text);
+        Assert.Equal(("3", "6"), (Hud.shoujijinbiText.text, Hud.shoujijinbix2Text.text));
         Press(h => h.closeShuangbeijiangli(1), 0.7f);
-        Assert.Equal(550, GameData.gold);
+        Assert.Equal(456, GameData.gold);
         Assert.Equal("shibaiPlane", Panels());
 
         Retry();
-        Hud.shoujijinbi = 100;
+        PickUpCoins(3);
         Die();
         Press(h => h.closeShuangbeijiangli(0), 0.7f);
-        Assert.Equal(750, GameData.gold);
-        Assert.Equal("金币+200", Play.Tip);
+        Assert.Equal(465, GameData.gold);
+        Assert.Equal("金币+6", Play.Tip);
         Assert.Equal("shibaiPlane", Panels());
     }
 

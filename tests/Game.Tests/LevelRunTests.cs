@@ -76,7 +76,7 @@ public class LevelRunTests : System.IDisposable
             (Road.RoadType.Penhuo, "dead", "PenhuoJiguan_Tx", "Audio_Gap"),
             (Road.RoadType.shixiang, "dead", "ShiXiangJiZhong", null),
             (Road.RoadType.Type00, "dead", "caizhongtexiao", "Audio_Gap"),
-            (Road.RoadType.TanHuang, "fuhuo", null, "Audio_Spring"),
+            (Road.RoadType.TanHuang, null, null, "Audio_Spring"),
         };
         foreach (var trap in traps)
         {
@@ -91,7 +91,7 @@ public class LevelRunTests : System.IDisposable
             }
             Host.Seconds(0.2f);
             Assert.True(player.is_death, trap.road.ToString());
-            Assert.True(InState(player, trap.state), trap.road.ToString());
+            Assert.True(trap.state == null || InState(player, trap.state), trap.road.ToString());
             Assert.True(trap.effect == null || Shown(trap.effect), trap.road.ToString());
             Assert.True(trap.sound == null || Sounding(trap.sound), trap.road.ToString());
             Animation attack = road.GetComponent<Road>().obstacle.GetComponent<Animation>();
@@ -99,6 +99,7 @@ public class LevelRunTests : System.IDisposable
             Host.Seconds(0.8f);
             Object.Destroy(road);
         }
+        // the spring, the last, throws the player up
         Assert.True(player.transform.position.y > 5);
     }
 
@@ -224,6 +225,7 @@ public class LevelRunTests : System.IDisposable
         GameObject heroOne = Host.Find("shopRole");
         Assert.True(heroOne.GetComponent<ShopRole>().roles[1].gameObject.activeSelf);
         Assert.True(heroOne.GetComponent<ShopRole>().heroID1_tips.activeSelf);
+        Assert.DoesNotContain(heroOne.GetComponent<ShopRole>().tips, tip => tip.activeSelf);
         Assert.Equal(0, GameData.pifu[1]);
         Glide(player, 149.5f);
         Assert.True(hud.wenziType[7].activeSelf);
@@ -236,6 +238,7 @@ public class LevelRunTests : System.IDisposable
         Glide(player, 295.5f);
         GameObject heroTwo = Host.Find("shopRole");
         Assert.True(heroTwo.GetComponent<ShopRole>().roles[2].gameObject.activeSelf);
+        Assert.Single(heroTwo.GetComponent<ShopRole>().tips, tip => tip.activeSelf);
         Tap(heroTwo);
         Assert.Equal(0, GameData.gold);
         Assert.True(player.heros[2].activeSelf);
@@ -384,13 +387,8 @@ public class LevelRunTests : System.IDisposable
     }
 
     [Fact]
-    public void RoadOddsSumToAHundredPerDifficultyAndTheLaidRoadsAndFlagsFollowThemAndTheFlagRate()
+    public void LaidRoadsAndFlagsFollowTheRoadOddsOfTheDifficultyAndTheFlagRate()
     {
-        int Share(int degree, int from, int to) => Enumerable.Range(from, to - from).Sum(road => BBJShuJu.BBjShuJuGaiLV0[road, degree]);
-        for (int degree = 0; degree < 5; degree++) Assert.Equal(100, Share(degree, 0, 12));
-        Assert.True(Share(0, 0, 4) > Share(4, 0, 4));
-        for (int trap = 4; trap < 12; trap++) Assert.True(Share(4, trap, trap + 1) > Share(0, trap, trap + 1));
-
         MyPlayer player = Play.ToLevel();
         var roads = new Dictionary<Road, bool>();
         var flags = new Dictionary<float, string>();

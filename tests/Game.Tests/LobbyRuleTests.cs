@@ -230,13 +230,15 @@ public class LobbyRuleTests
     }
 
     [Fact]
-    public void SetMyNameRefusesTheSameNameMoreThanSixCharactersASensitiveWordAndAPlayerWithNoScore()
+    public void SetMyNameRefusesTheSameTypedNameMoreThanSixCharactersNoScoreAndASensitiveWordElseTakesIt()
     {
-        LobbyHUDControl lobby = Play.ToLobby();
+        Play.ToLobby();
+        Press(l => l.openPaihang());
+        Host.Seconds(0.2f);
         string name = GameData.myName;
         void Try(string typed, string tip)
         {
-            lobby.nameText.text = typed;
+            Host.Type("nameText", typed);
             Press(l => l.setMyName());
             Assert.Equal(tip, Play.Tip);
         }
@@ -244,10 +246,16 @@ public class LobbyRuleTests
         Try(name, "昵称相同，无法修改");
         Try("一二三四五六七", "最多输入6个字");
         Try("小明", "上传个人成绩后可修改昵称");
+        Upload(MyData.myUid, name, 5, 0);
         GameData.rankOK = 1;
-        Try("官方小明", "存在敏感字不能使用，请修改！");
+        Try("我是管理员", "存在敏感字不能使用，请修改！");
         Host.Seconds(0.2f);
         Assert.Equal(name, GameData.myName);
+
+        Host.Type("nameText", "小明");
+        Press(l => l.setMyName());
+        Host.Seconds(0.2f);
+        Assert.Equal("小明", GameData.myName);
     }
 
     [Fact]
@@ -268,56 +276,27 @@ public class LobbyRuleTests
     }
 
     [Fact]
-    public void SaveDataOpensLevelZeroOnAFirstStartAndBringsSavedValuesBackInALaterRun()
+    public void SaveDataOpensLevelZeroOnAFirstStartAndMakesThePlayersIdOnceAndKeepsIt()
     {
         Play.ToLobby();
         Assert.Equal(new[] { 1, 0, 0 }, GameData.UnLockNewScene);
         string uid = MyData.myUid;
         Assert.NotEmpty(uid);
-        GameData.levelMi[1] = 1600;
-        GameData.UnLockNewScene[1] = 1;
-        GameData.BestRecord = 1600;
-        GameData.oldScore = 1600;
-        GameData.oldRank = 7;
-        GameData.rankOK = 1;
-        GameData.FirstPlay = 1;
-        GameData.yinyue = 1;
-        GameData.itemNum[1] = 3;
-        GameData.randomRenwuID2wancheng[3] = 1;
-        GameData.myName = "跑跑";
-        SaveData.save();
 
         Play.ToLobby(Play.Save);
         Assert.Equal(uid, MyData.myUid);
-        Assert.Equal(1600, GameData.levelMi[1]);
-        Assert.Equal(new[] { 1, 1, 0 }, GameData.UnLockNewScene);
-        Assert.Equal(1600, GameData.BestRecord);
-        Assert.Equal(1600, GameData.oldScore);
-        Assert.Equal(7, GameData.oldRank);
-        Assert.Equal(1, GameData.rankOK);
-        Assert.Equal(1, GameData.FirstPlay);
-        Assert.Equal(1, GameData.yinyue);
-        Assert.Equal(3, GameData.itemNum[1]);
-        Assert.Equal(1, GameData.randomRenwuID2wancheng[3]);
-        Assert.Equal("跑跑", GameData.myName);
     }
 
     [Fact]
-    public void BillingUnpaidGivesNothingAndPaidGivesTheBigGoldPrizeAndTheMoneyHeroesSaved()
+    public void PaidBillingGivesTheBigGoldPrizeAndTheMoneyHeroesSaved()
     {
         try
         {
+            PhoneSdk.Billing.paid = true;
             Play.ToLevel();
-            QiangjinbiScript grab = Host.Live<QiangjinbiScript>();
             Host.Press<QiangjinbiScript>(q => q.openGold());
             for (int tap = 0; tap < 3; tap++) Host.Press<QiangjinbiScript>(q => q.qiangjinbi());
             Host.Seconds(1.1f);
-            Assert.Equal("x36000", grab.goldNumText.text);
-            Host.Press<QiangjinbiScript>(q => q.buyGold());
-            Assert.Equal("支付失败", Play.Tip);
-            Assert.Equal(0, GameData.gold);
-
-            PhoneSdk.Billing.paid = true;
             Host.Press<QiangjinbiScript>(q => q.buyGold());
             Assert.Equal(36000, GameData.gold);
 

@@ -86,11 +86,12 @@ public class StartLobbyTests
         Host.Seconds(3.5f);
         Assert.True(MenuMusicPlaying);
 
+        // paused, so a second start of the menu music would show as playing
+        Music.Instance().PauseMusic();
         Host.Press<StartHUDControl>(s => s.openLobby());
         Host.Seconds(1);
         Assert.Equal("LobbyHUD", StandIn.ActiveScene);
-        // paused, so a second start of the menu music would show as playing
-        Music.Instance().PauseMusic();
+        Assert.False(MusicSource.isPlaying);
         Host.Press<LobbyHUDControl>(l => l.back());
         Host.Seconds(1);
         Assert.Equal("StartHUD", StandIn.ActiveScene);
@@ -265,12 +266,12 @@ public class StartLobbyTests
 
         Host.Press<LobbyHUDControl>(l => l.moveRightUp());
         Assert.Equal(new[] { "buy", "buyType", "heroPrice" }, Shown());
-        Assert.False(hero.yuan.activeSelf);
+        Assert.Null(Host.Find("yuan"));
         Assert.Equal(("buyType0", "2000", "heroName2"), (hero.buyType.sprite.name, hero.heroPrice.text, hero.heroNameImage.sprite.name));
 
         Host.Press<LobbyHUDControl>(l => l.moveRightUp());
         Assert.Equal(new[] { "buy", "buyType", "heroPrice" }, Shown());
-        Assert.True(hero.yuan.activeSelf);
+        Assert.NotNull(Host.Find("yuan"));
         Assert.Equal(("buyType1", "6.00", "heroType2"), (hero.buyType.sprite.name, hero.heroPrice.text, hero.heroTypeImage.sprite.name));
 
         for (int i = 0; i < 6; i++) Host.Press<LobbyHUDControl>(l => l.moveRightUp());
@@ -279,6 +280,15 @@ public class StartLobbyTests
         Host.Press<LobbyHUDControl>(l => l.moveLeftUp());
         Assert.Equal("Hero7", Model());
         Assert.Equal("heroName7", hero.heroNameImage.sprite.name);
+        // once hero 2 is owned, the money hero 3's RMB sign goes with it for hero 2 and hero 1
+        GameData.pifu[2] = 1;
+        for (int i = 0; i < 4; i++) Host.Press<LobbyHUDControl>(l => l.moveLeftUp());
+        Assert.NotNull(Host.Find("yuan"));
+        Host.Press<LobbyHUDControl>(l => l.moveLeftUp());
+        Assert.Null(Host.Find("yuan"));
+        Host.Press<LobbyHUDControl>(l => l.moveLeftUp());
+        Assert.Equal("Hero1", Model());
+        Assert.Null(Host.Find("yuan"));
 
         Host.Press<LobbyHUDControl>(l => l.closePifu());
         Host.Seconds(1);
@@ -313,25 +323,27 @@ public class StartLobbyTests
     }
 
     [Fact]
-    public void LobbyHeroFliesWhenClickedInIdleReturnsFromFlyLoopToIdleAndSpinsOnlyWhileTheHeroPanelIsOpen()
+    public void LobbyHeroFliesWhenClickedInIdleIsIdleAgainAfterTheFlyAndSpinsOnlyWhileTheHeroPanelIsOpen()
     {
         Play.ToLobby();
         GameObject model = Host.Find("Hero0");
         Animator animator = model.GetComponent<Animator>();
         bool InState(string state) => animator.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer." + state);
 
-        Host.PointerUp(Host.ScreenOf("Hero0") + new Vector3(0, 72, 0));
+        Host.PointerUp(Host.ScreenOf("Hero0"));
         Assert.True(InState("Fly"));
-        // the model's animator controller goes on from Fly to FlyLoop
-        animator.SetTrigger("FlyLoop");
-        StandIn.Frame();
+        Host.Seconds(1.1f);
         Assert.True(InState("Idle"));
+        Host.PointerUp(Host.ScreenOf("Hero0"));
+        Assert.True(InState("Fly"));
 
         Host.Seconds(1);
         Assert.Equal(180f, model.transform.localEulerAngles.y, 1);
         Host.Press<LobbyHUDControl>(l => l.openPifu());
         Host.Seconds(1);
         Assert.InRange(model.transform.localEulerAngles.y, 204f, 207f);
+        Host.PointerUp(Host.ScreenOf("Hero0"));
+        Assert.True(InState("Fly"));
         Host.Press<LobbyHUDControl>(l => l.closePifu());
         Assert.Equal(180f, model.transform.localEulerAngles.y, 1);
     }
