@@ -869,6 +869,7 @@ public class LobbyHUDControl : MonoBehaviour
             lingqutexiao.SetActive(false);
             mingrilingqu.SetActive(true);
             StartCoroutine(lingqujinbitexiao());
+            Gold.Instance.setGold(300);
             MyTips.Instance.openTips("金币+" + 300);
             GameData.jinriqiandao = 1;
             SaveData.save();
@@ -890,7 +891,6 @@ public class LobbyHUDControl : MonoBehaviour
         lingqutexiao1[2].gameObject.SetActive(true);
         lingqutexiao1[2].DOLocalMove(new Vector2(-117, 152), 0.5f).SetEase(Ease.OutCirc).OnComplete(closeLingqujinbitexiao);
         yield return new WaitForSeconds(0.2f);
-        Gold.Instance.setGold(300);
         lingqutexiao1[3].gameObject.SetActive(true);
         lingqutexiao1[3].DOLocalMove(new Vector2(-117, 152), 0.5f).SetEase(Ease.OutCirc).OnComplete(closeLingqujinbitexiao);
         yield return new WaitForSeconds(0.2f);

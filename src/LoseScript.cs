@@ -39,7 +39,9 @@ public class LoseScript : MonoBehaviour
 
     public void OpenShibai()
     {
-        WinScript.Instance.OpenShengli();
+        shibaiPanel.SetActive(true);
+        shibaiObj.localScale = Vector3.zero;
+        shibaiObj.DOScale(1, 0.3f).SetEase(Ease.OutBounce);
     }
     public void CloseShibai()
     {

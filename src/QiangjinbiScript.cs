@@ -30,7 +30,7 @@ public class QiangjinbiScript : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new QiangjinbiScript();
+                _instance = FindObjectOfType<QiangjinbiScript>();
             }
             return QiangjinbiScript._instance;
         }

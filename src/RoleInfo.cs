@@ -29,9 +29,9 @@ public class RoleInfo
         id = int.Parse(infos[0]);
         name = infos[1];
         ability = int.Parse(infos[2]);
-        gatherPower = float.Parse(infos[3]);
-        flyTime = float.Parse(infos[4]);
-        rebirthProb = float.Parse(infos[5]);
+        gatherPower = float.Parse(infos[3], System.Globalization.CultureInfo.InvariantCulture);
+        flyTime = float.Parse(infos[4], System.Globalization.CultureInfo.InvariantCulture);
+        rebirthProb = float.Parse(infos[5], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public int id

@@ -22,7 +22,7 @@ public class ShopRole : MonoBehaviour {
         {
             if (GameData.pifu[i] == 0)
             {
-                noHasHero.Add(0);
+                noHasHero.Add(i);
             }
         }
         if (roleID == 1)

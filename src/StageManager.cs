@@ -298,6 +298,7 @@ public class StageManager : MonoBehaviour
         //重置到原点初始化
         if (luCheng == 0)
         {
+            Destroy(staticRoad);
             if (GameData.levelID == 0)
             {
                 staticRoad = Instantiate(Resources.Load("Prefabs/Road/RoadStart0")) as GameObject;
@@ -1455,7 +1456,7 @@ public class StageManager : MonoBehaviour
                     else if ((GameData.Instance.renwuObj.dataArray[GameHUDControl.Instance.renwuID].Miao_mi[0] - Timer_fl < 0)
                         && (GameData.Instance.renwuObj.dataArray[GameHUDControl.Instance.renwuID].Miao_mi[1] - fixedPos + TaskEnterPos - TotalWeiYi > 0))
                     {
-                        GameHUDControl.Instance.setMiNum(GameData.Instance.renwuObj.dataArray[GameHUDControl.Instance.renwuID].Miao_mi[1] - fixedPos + TaskEnterPos, 0 , 0);
+                        GameHUDControl.Instance.setMiNum(GameData.Instance.renwuObj.dataArray[GameHUDControl.Instance.renwuID].Miao_mi[1] - fixedPos + TaskEnterPos - TotalWeiYi, 0 , 0);
                                           
                             current_state_enum = TaskState.Defeat;
                             GameHUDControl.Instance.openRenwushibai();

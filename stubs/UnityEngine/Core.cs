@@ -30,6 +30,12 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0f) { StandIn.Destroy(obj, t); }
         public static void DestroyImmediate(Object obj) { StandIn.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj) { StandIn.Keep(obj); }
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (GameObject go in StandIn.live)
+                if (go.activeInHierarchy) foreach (Component c in go.components) if (c is T t && c.alive) return t;
+            return null;
+        }
 
         public static T Instantiate<T>(T original) where T : Object
         {

@@ -218,7 +218,7 @@ public class LevelPanelTests : System.IDisposable
     }
 
     [Fact]
-    public void PauseAndDrawPanelsCloseAfterTheirBoxShrinksAndWinAndLoseOpenTheWinPanel()
+    public void PauseDrawAndLosePanelsCloseAfterTheirBoxShrinksAndWinAndLoseOpenTheirOwn()
     {
         Play.ToLevel();
         PauseScript pause = Host.Live<PauseScript>();
@@ -243,8 +243,13 @@ public class LevelPanelTests : System.IDisposable
         Assert.True(win.shengliPanel.activeSelf);
         Host.Press<WinScript>(w => w.CloseShengli());
         Assert.False(win.shengliPanel.activeSelf);
+        LoseScript lose = Host.Live<LoseScript>();
         Host.Press<LoseScript>(l => l.OpenShibai());
-        Assert.True(win.shengliPanel.activeSelf);
+        Assert.True(lose.shibaiPanel.activeSelf);
+        Assert.False(win.shengliPanel.activeSelf);
+        Host.Press<LoseScript>(l => l.CloseShibai());
+        Host.Seconds(0.3f);
+        Assert.False(lose.shibaiPanel.activeSelf);
     }
 
     [Fact]
