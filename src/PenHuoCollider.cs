@@ -1,5 +1,5 @@
 /*
- * Calls setDeadForCollHitBox(5, this object) on the player every physics step that a collider
+ * Calls setDeadForCollHitBox(PenhuoJigui, this object) on the player every physics step that a collider
  * tagged PlayerFallenBox stays inside this trigger.
  */
 using UnityEngine;
@@ -21,7 +21,7 @@ public class PenHuoCollider : MonoBehaviour
     {
         if (other.tag == MyData.Tag.PlayerFallenBox.ToString())
         {
-            MyPlayer.myPlayer.setDeadForCollHitBox(5, gameObject);
+            MyPlayer.myPlayer.setDeadForCollHitBox((int)HitBoxIndex.PenhuoJigui, gameObject);
 
         }
     }

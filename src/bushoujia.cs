@@ -34,14 +34,14 @@ public class bushoujia : MonoBehaviour
     }
 
     /// <summary>
-    /// OnTriggerStay fires on every physics step of the overlap, so setDeadForCollHitBox(2,
+    /// OnTriggerStay fires on every physics step of the overlap, so setDeadForCollHitBox(BushouJia,
     /// gameObject) is called repeatedly, not once.
     /// </summary>
     public void OnTriggerStay(Collider other)
     {
         if (other.tag == MyData.Tag.PlayerFallenBox.ToString())
         {
-            MyPlayer.myPlayer.setDeadForCollHitBox(2, gameObject);
+            MyPlayer.myPlayer.setDeadForCollHitBox((int)HitBoxIndex.BushouJia, gameObject);
         }
     }
 }
