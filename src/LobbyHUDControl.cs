@@ -665,7 +665,7 @@ public class LobbyHUDControl : MonoBehaviour
     /// </summary>
     public void addPaihangPrefabs(int type, int id)
     {
-        GameObject temp = (GameObject)Instantiate(paihangPrefabs, Vector3.zero, Quaternion.identity);
+        GameObject temp = Instantiate(paihangPrefabs, Vector3.zero, Quaternion.identity);
         temp.transform.name = id + "";
         temp.transform.parent = paihangPrefabsParent;
         temp.transform.localScale = Vector3.one;

@@ -212,7 +212,7 @@ public class MyPlayer : MyRole
                 if (isShowEff_ChenTu)
                 {
                     isShowEff_ChenTu = false;
-                    GameObject temp = Instantiate(eff_chengTu, new Vector3(transform.position.x, 0.2f, transform.position.z), Quaternion.identity) as GameObject;
+                    GameObject temp = Instantiate(eff_chengTu, new Vector3(transform.position.x, 0.2f, transform.position.z), Quaternion.identity);
                     Destroy(temp, 1f);
                     Music.Instance().playSound("Audio_DownGround");
                 }
@@ -329,7 +329,7 @@ public class MyPlayer : MyRole
 
     public void FuHuo()
     {
-        GameObject temp = Instantiate(Fuhuo_TX, new Vector3(transform.position.x, 0, transform.position.z), Quaternion.identity) as GameObject;
+        GameObject temp = Instantiate(Fuhuo_TX, new Vector3(transform.position.x, 0, transform.position.z), Quaternion.identity);
         Destroy(temp, 2f);
         animator.SetTrigger("fuhuo");
         is_death = false;
@@ -352,7 +352,7 @@ public class MyPlayer : MyRole
 
     public void CreatFuHuo_Tx()
     {
-        GameObject temp = Instantiate(Fuhuo_TX, new Vector3(transform.position.x, 0, transform.position.z), Quaternion.identity) as GameObject;
+        GameObject temp = Instantiate(Fuhuo_TX, new Vector3(transform.position.x, 0, transform.position.z), Quaternion.identity);
         Destroy(temp, 2f);
     }
 
@@ -734,7 +734,7 @@ public class MyPlayer : MyRole
     {
 
         yield return new WaitForSeconds(0.1f);
-        GameObject temp = Instantiate(paditx, new Vector3(this.transform.position.x, 0, this.transform.position.z), Quaternion.identity) as GameObject;
+        GameObject temp = Instantiate(paditx, new Vector3(this.transform.position.x, 0, this.transform.position.z), Quaternion.identity);
     }
 
     void ActiveDeadCollider()

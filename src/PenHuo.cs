@@ -37,7 +37,7 @@ public class PenHuo : MonoBehaviour
     public void CreatTrapEffect()
     {
         Num++;
-        GameObject Temp = (GameObject)Instantiate(PenhuoXuli_Tx);
+        GameObject Temp = Instantiate(PenhuoXuli_Tx);
         Temp.transform.SetParent(transform);
         StartCoroutine(CreatPenHuo());
         StartCoroutine(PlaySound());
@@ -48,7 +48,7 @@ public class PenHuo : MonoBehaviour
     private IEnumerator CreatPenHuo()
     {
         yield return new WaitForSeconds(1);
-        GameObject newTemp = (GameObject)Instantiate(Penhuo_Tx);
+        GameObject newTemp = Instantiate(Penhuo_Tx);
         newTemp.transform.SetParent(transform);
         if (!Penhuo.activeSelf)
         {

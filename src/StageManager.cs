@@ -858,7 +858,7 @@ public class StageManager : MonoBehaviour
     }
     void Run300MiRefreshTaskchenggong()
     {
-        int ii = (int)Random.Range(150, 200);
+        int ii = Random.Range(150, 200);
        
         if (fixedPos - initPos_task > (ii * TaskDisplayChenggong300_int - Mi10))
         {
