@@ -387,8 +387,7 @@ public class GameData : MonoBehaviour
     }
     public static Color getColor()
     {
-        Color color = new Color(1, 1, 1, 1);
-        return color;
+        return new Color(1, 1, 1, 1);
     }
 
     private void If_PiID_Is_MianFei(int id)

@@ -734,7 +734,7 @@ public class MyPlayer : MyRole
     {
 
         yield return new WaitForSeconds(0.1f);
-        GameObject temp = Instantiate(paditx, new Vector3(this.transform.position.x, 0, this.transform.position.z), Quaternion.identity);
+        Instantiate(paditx, new Vector3(this.transform.position.x, 0, this.transform.position.z), Quaternion.identity);
     }
 
     void ActiveDeadCollider()
@@ -852,6 +852,6 @@ public class MyPlayer : MyRole
         yield return new WaitForSeconds(0.5f);
 
         CurrentGangFuHuo = GangFuHuo.ZhunBeiHaole;
-        Tanhuang = Tanhuang ? false : false;
+        Tanhuang = false;
     }
 }

@@ -7,8 +7,7 @@ public class RoleHit : MonoBehaviour {
 
     public HitInterface Strategy(int id)
     {
-        HitInterface strategy = new Hit_1();
-        return strategy;
+        return new Hit_1();
     }
 
 }

@@ -754,7 +754,7 @@ public class StageManager : MonoBehaviour
             {
                 if (fixedPos - initPos > (shopRoleRate * DisplayRole - 10))
                 {
-                    GameObject temp = CreatShopRole(new Vector3(fixedPos + 15, 0.2f, 5));                
+                    CreatShopRole(new Vector3(fixedPos + 15, 0.2f, 5));                
                     DisplayRole++;
 
                 }
@@ -764,7 +764,7 @@ public class StageManager : MonoBehaviour
         {
             if (fixedPos - initPos > (shopRoleRate * DisplayRole - 10))
             {
-                GameObject temp = CreatShopRole(new Vector3(fixedPos + 15, 0.2f, 5));
+                CreatShopRole(new Vector3(fixedPos + 15, 0.2f, 5));
                 DisplayRole++;
             }
         }
@@ -1099,7 +1099,7 @@ public class StageManager : MonoBehaviour
     {
         if (fixedPos - initPos > 100 * propCount - 10)
         {
-            GameObject pro = Instantiate(prop, new Vector3(fixedPos + 20, 2, 3.5f), Quaternion.identity);
+            Instantiate(prop, new Vector3(fixedPos + 20, 2, 3.5f), Quaternion.identity);
 
             propCount++;
         }
@@ -1243,7 +1243,6 @@ public class StageManager : MonoBehaviour
         pos = new Vector3(pos.x, pos.y, 0);
         Vector2 widgetScreenPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, CameraControl.Instance.gameCam.WorldToScreenPoint(pos), canvas.worldCamera, out widgetScreenPos);
-        RectTransform canvasRect = canvas.transform.transform as RectTransform;
         widgetScreenPos = new Vector2(widgetScreenPos.x + 200, -400);
 
 
