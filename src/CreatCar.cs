@@ -29,11 +29,11 @@ public class CreatCar : MonoBehaviour
         // spawning resumes once is_death is false again.
         if (car&&MyPlayer.myPlayer.is_death==false)
         {
-            GameObject bushoujiatexiaos = Instantiate(car, transform.position, Quaternion.identity);
+            GameObject newCar = Instantiate(car, transform.position, Quaternion.identity);
             // Turning 180 degrees about y makes CarCtro's forward movement run along the spawner's
             // negative z.
-            bushoujiatexiaos.transform.localEulerAngles = new Vector3(0, 180, 0);
-            bushoujiatexiaos.transform.parent = transform;
+            newCar.transform.localEulerAngles = new Vector3(0, 180, 0);
+            newCar.transform.parent = transform;
         }
     }
 }

@@ -13,9 +13,9 @@ public class CreatGunshi : MonoBehaviour
 
     void Start()
     {
-        // Looks the method up by the string "InitCar", so renaming the method silently stops
+        // Looks the method up by the string "InitGunshi", so renaming the method silently stops
         // spawning.
-        InvokeRepeating("InitCar", 0, 5f);
+        InvokeRepeating("InitGunshi", 0, 5f);
     }
 
     void Update()
@@ -24,13 +24,13 @@ public class CreatGunshi : MonoBehaviour
     }
 
 
-    void InitCar()
+    void InitGunshi()
     {
 
         if (gunshi && MyPlayer.myPlayer.is_death == false)
         {
-            GameObject bushoujiatexiaos = Instantiate(gunshi, transform.position, Quaternion.identity);
-            bushoujiatexiaos.transform.parent = transform;
+            GameObject newGunshi = Instantiate(gunshi, transform.position, Quaternion.identity);
+            newGunshi.transform.parent = transform;
         }
     }
 }

@@ -399,10 +399,10 @@ public class StageManager : MonoBehaviour
                 }
             }
         }
-        GameObject rrr = Instantiate(Resources.Load("Prefabs/Road/RoadOrigin")) as GameObject;
-        RoadMiddle.Add(rrr);
-        rrr.transform.parent = roadRoot;
-        rrr.transform.position = new Vector3(fixedPos, 0, 3);
+        GameObject originRoad = Instantiate(Resources.Load("Prefabs/Road/RoadOrigin")) as GameObject;
+        RoadMiddle.Add(originRoad);
+        originRoad.transform.parent = roadRoot;
+        originRoad.transform.position = new Vector3(fixedPos, 0, 3);
         target.position = new Vector3(fixedPos + 0.5f, targetPos.y, targetPos.z);
 
         target.GetComponent<MyPlayer>().FuHuo();
