@@ -45,8 +45,8 @@ public class BuffManager : MonoBehaviour
         }
         else
         {
-            Buff buffest = obj.AddComponent<Buff>();
-            buffest.AddBuff(obj, buff);
+            Buff newBuff = obj.AddComponent<Buff>();
+            newBuff.AddBuff(obj, buff);
         }
     }
 

@@ -858,9 +858,9 @@ public class StageManager : MonoBehaviour
     }
     void Run300MiRefreshTaskchenggong()
     {
-        int ii = Random.Range(150, 200);
+        int randomMi = Random.Range(150, 200);
        
-        if (fixedPos - initPos_task > (ii * TaskDisplayChenggong300_int - Mi10))
+        if (fixedPos - initPos_task > (randomMi * TaskDisplayChenggong300_int - Mi10))
         {
             CreatTaskBoard(new Vector3(fixedPos + Mi10, 0.2f, 4.5f));
             TaskDisplayChenggong300_int++;           
